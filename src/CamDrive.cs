@@ -1,0 +1,41 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+public class CamDrive : MonoBehaviour
+{
+	public float speed;
+
+	private float pathpercent;
+
+	public CamDrive()
+	{
+		speed = 5f / 10000f;
+	}
+
+	public virtual void Update()
+	{
+		pathpercent += speed;
+		if (!(pathpercent <= 1))
+		{
+			pathpercent -= 1;
+		}
+		if (!(pathpercent >= 1f / 1000f))
+		{
+			pathpercent += 1;
+		}
+		setCamOnPath();
+	}
+
+	public virtual void setCamOnPath()
+	{
+		FollowPath ThePathScriptVar = (FollowPath)GameObject.Find("PathObject").
+			GetComponent(typeof(FollowPath));
+		ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent + (1f / 1000f));
+	}
+
+	public virtual void Main()
+	{
+	}
+}
