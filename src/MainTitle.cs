@@ -63,7 +63,6 @@ public class MainTitle : MonoBehaviour
 		title_btn_width = Screen.width;
 		title_btn_height = title_btn_width / 1024 * 85;
 		title_btn_y = Screen.height - title_btn_height;
-		btnsYoffset = title_btn_height;
 		title_instr_width = Screen.width;
 		title_instr_height = title_instr_width / 1024 * 518;
 		GUI.skin = customGUISkin;
@@ -121,7 +120,7 @@ public class MainTitle : MonoBehaviour
 			{
 				buttonsImg = btnsTitel3;
 			}
-			if (GUI.Button(new Rect(0, title_btn_y, title_btn_width, title_btn_height), buttonsImg))
+			if (GUI.Button(new Rect(0, title_btn_y + btnsYoffset, title_btn_width, title_btn_height), buttonsImg))
 			{
 				if (!(l_e.mousePosition.x >= title_btn_width / 3))
 				{
