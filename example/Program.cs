@@ -24,6 +24,7 @@ public static class Program
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Application.levels["MainTitle"] = () => Level(Title);
 		Application.levels["CityScene"] = () => Level(City);
+		Application.levels["Result"] = () => Level(Result);
 		Application.LoadLevel("MainTitle");
 		Application.Frame();
 	}
@@ -182,6 +183,11 @@ public static class Program
 		script.slowDown = Prefab("SlowDown", typeof(ObstacleBehaviour), "obstacle");
 		script.shield = Prefab("Shield", typeof(ObstacleBehaviour), "obstacle");
 		script.point = Prefab("Point", typeof(ObstacleBehaviour), "obstacle");
+	}
+
+	private static void Result()
+	{
+		new GameObject("Main Camera", typeof(Camera), typeof(MainResult), typeof(Letters));
 	}
 
 	// The path object: a closed loop of waypoints around the city.

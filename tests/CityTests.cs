@@ -163,6 +163,11 @@ public class CityTests : Play
 		Run("frames 60");
 		Assert.Equal("CityScene", Application.loadedLevelName);
 		Assert.True(Program.Find<BeeBehavior>().getAlive());
+		Globals.lives = 1;
+		Run("frames 51");
+		Release(main => main.car3);
+		Run("hit Car3", "frames 80");
+		Assert.Equal("Result", Application.loadedLevelName);
 	}
 
 	private static T[] Live<T>()
