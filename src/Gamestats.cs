@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Gamestats
@@ -100,7 +99,7 @@ public class Gamestats
 		}
 	}
 
-	public virtual IEnumerator loadHighscore(int getLimit, int getNum, CompilerGenerated.p callbackError)
+	public virtual IEnumerator loadHighscore(int getLimit, int getNum, Action callbackError)
 	{
 		bool num = true;
 		if (gamestatsSessionInited == num)
@@ -217,7 +216,7 @@ public class Gamestats
 		return text;
 	}
 
-	public virtual IEnumerator saveHighscore(string getNick, int getScore, CompilerGenerated.p callback, CompilerGenerated.p callbackError)
+	public virtual IEnumerator saveHighscore(string getNick, int getScore, Action callback, Action callbackError)
 	{
 		bool num = true;
 		Debug.Log("Save function called");

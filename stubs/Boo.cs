@@ -36,8 +36,3 @@ namespace Boo.Lang.Runtime
 		}
 	}
 }
-
-// Stand-in for UnityScript's runtime library: Gamestats names the namespace and uses nothing from it.
-namespace UnityScript.Lang
-{
-}
