@@ -148,8 +148,7 @@ public class BeeBehavior : MonoBehaviour
 			FollowPath ThePathScriptVar = (FollowPath)
 				PathObj.GetComponent(typeof(FollowPath));
 			ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent + 0.05f);
-			Touch[] tArr;
-			foreach (Touch t in tArr = Input.touches)
+			foreach (Touch t in Input.touches)
 			{
 				if (t.phase == TouchPhase.Began)
 				{
@@ -272,12 +271,12 @@ public class BeeBehavior : MonoBehaviour
 				speed = maxSpeed;
 			}
 			sinNum += 1 * Globals.speedMultiplier;
-			Vector3 tV3 = FluegelL.transform.localEulerAngles;
-			float tempY = tV3.z = 20 * Mathf.Sin(sinNum);
-			Vector3 temp = FluegelL.transform.localEulerAngles = tV3;
-			Vector3 tV3R = FluegelR.transform.localEulerAngles;
-			float tempA = tV3R.z = 0 - 20 * Mathf.Sin(sinNum);
-			Vector3 temp2 = FluegelR.transform.localEulerAngles = tV3R;
+			Vector3 anglesL = FluegelL.transform.localEulerAngles;
+			anglesL.z = 20 * Mathf.Sin(sinNum);
+			FluegelL.transform.localEulerAngles = anglesL;
+			Vector3 anglesR = FluegelR.transform.localEulerAngles;
+			anglesR.z = 0 - 20 * Mathf.Sin(sinNum);
+			FluegelR.transform.localEulerAngles = anglesR;
 			if (Globals.shieldOn == true && !checkShield)
 			{
 				checkShield = true;

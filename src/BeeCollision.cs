@@ -25,12 +25,11 @@ public class BeeCollision : MonoBehaviour
 
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		bool condi = true;
 		print("COLLISION! with " + collision.gameObject.name);
 		BeeBehavior BeeBehaviorScript = (BeeBehavior)mainBee.GetComponent(typeof(BeeBehavior));
 		if (collision.gameObject.name == "Car1" || collision.gameObject.name == "Car2" || collision.gameObject.name == "Car3")
 		{
-			if (Globals.shieldOn == condi)
+			if (Globals.shieldOn)
 			{
 				playSound(crashSound);
 				UnityEngine.Object.Destroy(collision.gameObject);

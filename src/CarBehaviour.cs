@@ -38,10 +38,9 @@ public class CarBehaviour : MonoBehaviour
 	public virtual void setCarPos(object getPos)
 	{
 		t_carPos = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(getPos);
-		int setPos = t_carPos;
-		Vector3 tV3 = car.transform.localPosition;
-		float tempX = tV3.x = setPos;
-		Vector3 temp = car.transform.localPosition = tV3;
+		Vector3 localPos = car.transform.localPosition;
+		localPos.x = t_carPos;
+		car.transform.localPosition = localPos;
 	}
 
 	public virtual void setSpeed(object getSpeed)
@@ -88,9 +87,8 @@ public class CarBehaviour : MonoBehaviour
 
 	public virtual void Main()
 	{
-		float tempZ = gameObject.transform.localPosition.z + 10;
-		Vector3 tV3 = gameObject.transform.localPosition;
-		float tempZ2 = tV3.z = tempZ;
-		Vector3 temp = gameObject.transform.localPosition = tV3;
+		Vector3 localPos = gameObject.transform.localPosition;
+		localPos.z += 10;
+		gameObject.transform.localPosition = localPos;
 	}
 }

@@ -60,8 +60,7 @@ public class Gamestats
 
 	public virtual IEnumerator saveGamestats()
 	{
-		bool num = true;
-		if (gamestatsSessionInited == num)
+		if (gamestatsSessionInited)
 		{
 			if (!gamestatsVisitSaved)
 			{
@@ -101,8 +100,7 @@ public class Gamestats
 
 	public virtual IEnumerator loadHighscore(int getLimit, int getNum, Action callbackError)
 	{
-		bool num = true;
-		if (gamestatsSessionInited == num)
+		if (gamestatsSessionInited)
 		{
 			hs_spalte1 = string.Empty;
 			hs_spalte2 = "\n\n\n\nloading...";
@@ -122,7 +120,7 @@ public class Gamestats
 			{
 				Debug.Log("Highscore loaded!");
 				XMLParser xMLParser = new XMLParser();
-				global::System.Collections.Hashtable[] array = xMLParser.ParseString(urlCall.text);
+				Hashtable[] array = xMLParser.ParseString(urlCall.text);
 				Debug.Log(RuntimeServices.op_Addition("Array Length: ", array.Length));
 				Debug.Log(RuntimeServices.op_Addition("Status from GS data: ", array[0]["status"]));
 				Debug.Log(RuntimeServices.op_Addition("Intervall from GS data: ", array[1]["intervall"]));
@@ -218,9 +216,8 @@ public class Gamestats
 
 	public virtual IEnumerator saveHighscore(string getNick, int getScore, Action callback, Action callbackError)
 	{
-		bool num = true;
 		Debug.Log("Save function called");
-		if (gamestatsSessionInited == num)
+		if (gamestatsSessionInited)
 		{
 			string text = "http://www.gamestats.ch/save.php";
 			Debug.Log(RuntimeServices.op_Addition("Try to save Highscore! URL: ", text));

@@ -76,7 +76,7 @@ public class Letters : MonoBehaviour
 		float num = getHeight / 51;
 		for (int i = 0; i < length; i++)
 		{
-			GUI.DrawTexture(new Rect((float)getPositionX - ((float)(length - i) * 40f + 8f) * num, (float)getPositionY, 51 * num, 51 * num), getLetImg(t_letStr.Substring(i, 1)));
+			GUI.DrawTexture(new Rect(getPositionX - ((length - i) * 40f + 8f) * num, getPositionY, 51 * num, 51 * num), getLetImg(t_letStr.Substring(i, 1)));
 		}
 	}
 

@@ -137,17 +137,10 @@ public class MainScript : MonoBehaviour
 			follow.enabled = false;
 			SmoothLookAt lookAt = (SmoothLookAt)theCam.GetComponent(typeof(SmoothLookAt));
 			lookAt.enabled = true;
-			float camX = beetle.transform.position.x + (0 - introCount / 1);
 			Vector3 camPos = theCam.transform.position;
-			camPos.x = camX;
-			theCam.transform.position = camPos;
-			float camY = beetle.transform.position.y - (1 + introCount / 10);
-			camPos = theCam.transform.position;
-			camPos.y = camY;
-			theCam.transform.position = camPos;
-			float camZ = beetle.transform.position.z + (0.1f - introCount / 1);
-			camPos = theCam.transform.position;
-			camPos.z = camZ;
+			camPos.x = beetle.transform.position.x - introCount;
+			camPos.y = beetle.transform.position.y - (1 + introCount / 10);
+			camPos.z = beetle.transform.position.z + (0.1f - introCount);
 			theCam.transform.position = camPos;
 			introCount -= 1;
 			if (introCount == 0)
@@ -217,8 +210,7 @@ public class MainScript : MonoBehaviour
 			int lane = UnityEngine.Random.Range(-1, 2);
 			lastPos = lane;
 			carBehaviour.setCarPos(25 * lane);
-			float carSpeed = 0;
-			carSpeed = (1 + beeSpeed * 100 + UnityEngine.Random.Range(0, 15) / 10) / 100;
+			float carSpeed = (1 + beeSpeed * 100 + UnityEngine.Random.Range(0, 15) / 10) / 100;
 			if (lastCarPos == lane && !(lastCarSpeed >= carSpeed))
 			{
 				print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("corr speed car1 on lane ", lane), " (1): "), carSpeed), "->"), lastCarSpeed));
@@ -257,8 +249,7 @@ public class MainScript : MonoBehaviour
 						}
 					}
 					secondCarBehaviour.setCarPos(25 * secondLane);
-					float secondCarSpeed = 0;
-					secondCarSpeed = (2f + UnityEngine.Random.Range(0, 15) / 10) / 100;
+					float secondCarSpeed = (2f + UnityEngine.Random.Range(0, 15) / 10) / 100;
 					if (lastCarPos == secondLane && !(lastCarSpeed >= secondCarSpeed))
 					{
 						print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("corr speed car2 on lane ", secondLane), " (1): "), carSpeed), "->"), lastCarSpeed));

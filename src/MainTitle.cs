@@ -47,9 +47,9 @@ public class MainTitle : MonoBehaviour
 		StartCoroutine(Globals.gs.saveGamestats());
 		Application.targetFrameRate = 30;
 		Globals.bestScore = PlayerPrefs.GetInt("BestBeeScore");
-		imageOffsetBeetle = 0 + Screen.width;
-		imageOffsetTitle = 0 + Screen.width;
-		contentOffset = 0 + Screen.height;
+		imageOffsetBeetle = Screen.width;
+		imageOffsetTitle = Screen.width;
+		contentOffset = Screen.height;
 		title_btn_width = Screen.width;
 		title_btn_height = title_btn_width / 1024 * 85;
 		title_btn_y = Screen.height - title_btn_height;

@@ -22,9 +22,8 @@ public class ObstacleBehaviour : MonoBehaviour
 	public virtual void setObstaclePos(object getPos)
 	{
 		t_obstaclePos = RuntimeServices.UnboxInt32(getPos);
-		int obstaclePos = t_obstaclePos;
 		Vector3 localPos = obstacle.transform.localPosition;
-		localPos.x = obstaclePos;
+		localPos.x = t_obstaclePos;
 		obstacle.transform.localPosition = localPos;
 	}
 
