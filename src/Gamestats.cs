@@ -66,17 +66,17 @@ public class Gamestats
 			{
 				gamestatsVisitSaved = true;
 				Debug.Log(RuntimeServices.op_Addition("Try to save GameStats! Status ", gamestatsVisitStatus));
-				string uRL = "http://www.gamestats.ch/stats.php";
-				WWWForm wWWForm = new WWWForm();
-				wWWForm.AddField("game_id", gamestatsNumb);
-				wWWForm.AddField("visit_type", gamestatsVisitStatus);
-				wWWForm.AddField("url", string.Empty);
-				wWWForm.AddField("flash_version", "Unity 3D");
-				wWWForm.AddField("systemcapabilities", RuntimeServices.op_Addition(RuntimeServices.op_Addition(SystemInfo.deviceModel, " / "), SystemInfo.operatingSystem));
+				string url = "http://www.gamestats.ch/stats.php";
+				WWWForm form = new WWWForm();
+				form.AddField("game_id", gamestatsNumb);
+				form.AddField("visit_type", gamestatsVisitStatus);
+				form.AddField("url", string.Empty);
+				form.AddField("flash_version", "Unity 3D");
+				form.AddField("systemcapabilities", RuntimeServices.op_Addition(RuntimeServices.op_Addition(SystemInfo.deviceModel, " / "), SystemInfo.operatingSystem));
 				int p_openTasks = 1;
 				while (p_openTasks > 0)
 				{
-					WWW urlCall = new WWW(uRL, wWWForm);
+					WWW urlCall = new WWW(url, form);
 					yield return urlCall;
 					if (urlCall.error == null)
 					{
@@ -108,28 +108,28 @@ public class Gamestats
 			hs_spalte4 = string.Empty;
 			hs_spalte5 = "\n\n\n\nloading...";
 			hs_spalte6 = string.Empty;
-			string uRL = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://www.gamestats.ch/load.php?game_id=", gamestatsNumb), "&limit="), getLimit), "&num="), getNum);
-			Debug.Log(RuntimeServices.op_Addition("Try to load Highscore! URL: ", uRL));
-			WWWForm wWWForm = new WWWForm();
-			wWWForm.AddField("game_id", gamestatsNumb);
-			wWWForm.AddField("limit", getLimit);
-			wWWForm.AddField("num", getNum);
-			WWW urlCall = new WWW(uRL, wWWForm);
+			string url = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://www.gamestats.ch/load.php?game_id=", gamestatsNumb), "&limit="), getLimit), "&num="), getNum);
+			Debug.Log(RuntimeServices.op_Addition("Try to load Highscore! URL: ", url));
+			WWWForm form = new WWWForm();
+			form.AddField("game_id", gamestatsNumb);
+			form.AddField("limit", getLimit);
+			form.AddField("num", getNum);
+			WWW urlCall = new WWW(url, form);
 			yield return urlCall;
 			if (urlCall.error == null)
 			{
 				Debug.Log("Highscore loaded!");
-				XMLParser xMLParser = new XMLParser();
-				Hashtable[] array = xMLParser.ParseString(urlCall.text);
+				XMLParser parser = new XMLParser();
+				Hashtable[] array = parser.ParseString(urlCall.text);
 				Debug.Log(RuntimeServices.op_Addition("Array Length: ", array.Length));
 				Debug.Log(RuntimeServices.op_Addition("Status from GS data: ", array[0]["status"]));
 				Debug.Log(RuntimeServices.op_Addition("Intervall from GS data: ", array[1]["intervall"]));
 				Debug.Log(RuntimeServices.op_Addition("Date from GS data: ", array[2]["date"]));
 				Debug.Log(RuntimeServices.op_Addition("Number from GS data: ", array[3]["number"]));
-				string obj = RuntimeServices.op_Addition(string.Empty, array[2]["date"]);
-				string monthName = getMonthName(obj.Substring(5, 2));
-				string obj3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, monthName), " "), obj.Substring(0, 4)), string.Empty);
-				hs_titel = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Top ", getNum), " "), obj3), string.Empty);
+				string date = RuntimeServices.op_Addition(string.Empty, array[2]["date"]);
+				string monthName = getMonthName(date.Substring(5, 2));
+				string monthAndYear = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, monthName), " "), date.Substring(0, 4)), string.Empty);
+				hs_titel = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Top ", getNum), " "), monthAndYear), string.Empty);
 				hs_spalte1 = "1.\n2.\n3.\n4.\n5.\n6.\n7.\n8.\n9.\n10.";
 				hs_spalte4 = "11.\n12.\n13.\n14.\n15.\n16.\n17.\n18.\n19.\n20.";
 				hs_spalte2 = string.Empty;
@@ -219,16 +219,16 @@ public class Gamestats
 		Debug.Log("Save function called");
 		if (gamestatsSessionInited)
 		{
-			string text = "http://www.gamestats.ch/save.php";
-			Debug.Log(RuntimeServices.op_Addition("Try to save Highscore! URL: ", text));
-			WWWForm wWWForm = new WWWForm();
-			wWWForm.AddField("game_id", gamestatsNumb);
-			wWWForm.AddField("nick", getNick);
-			wWWForm.AddField("score", getScore);
-			string text2 = md5functions.Md5Sum(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SALT_PREFIX_PLACEHOLDER", getScore), "SALT_SUFFIX_PLACEHOLDER")).Substring(0, 30);
-			wWWForm.AddField("cnnc", text2);
+			string url = "http://www.gamestats.ch/save.php";
+			Debug.Log(RuntimeServices.op_Addition("Try to save Highscore! URL: ", url));
+			WWWForm form = new WWWForm();
+			form.AddField("game_id", gamestatsNumb);
+			form.AddField("nick", getNick);
+			form.AddField("score", getScore);
+			string cnnc = md5functions.Md5Sum(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SALT_PREFIX_PLACEHOLDER", getScore), "SALT_SUFFIX_PLACEHOLDER")).Substring(0, 30);
+			form.AddField("cnnc", cnnc);
 			Debug.Log("CNNC computed");
-			WWW urlCall = new WWW(text, wWWForm);
+			WWW urlCall = new WWW(url, form);
 			yield return urlCall;
 			if (urlCall.error == null)
 			{
@@ -261,17 +261,17 @@ public class Gamestats
 
 	private void AddGameStatsSaveTask()
 	{
-		int @int = PlayerPrefs.GetInt("GamestatsSaveTasks");
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Add a stats save task to existing ones (", @int), "->"), @int + 1), ")"));
-		PlayerPrefs.SetInt("GamestatsSaveTasks", @int + 1);
+		int tasks = PlayerPrefs.GetInt("GamestatsSaveTasks");
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Add a stats save task to existing ones (", tasks), "->"), tasks + 1), ")"));
+		PlayerPrefs.SetInt("GamestatsSaveTasks", tasks + 1);
 	}
 
 	private int RemoveAndGetGameStatsSaveTask()
 	{
-		int @int = PlayerPrefs.GetInt("GamestatsSaveTasks");
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Remove a stats save task from existing ones (", @int), "->"), @int - 1), ")"));
-		PlayerPrefs.SetInt("GamestatsSaveTasks", @int - 1);
-		return @int - 1;
+		int tasks = PlayerPrefs.GetInt("GamestatsSaveTasks");
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Remove a stats save task from existing ones (", tasks), "->"), tasks - 1), ")"));
+		PlayerPrefs.SetInt("GamestatsSaveTasks", tasks - 1);
+		return tasks - 1;
 	}
 
 	public virtual void Main()

@@ -73,10 +73,10 @@ public class Letters : MonoBehaviour
 	{
 		t_letStr = RuntimeServices.op_Addition(string.Empty, getString);
 		int length = t_letStr.Length;
-		float num = getHeight / 51;
+		float letterScale = getHeight / 51;
 		for (int i = 0; i < length; i++)
 		{
-			GUI.DrawTexture(new Rect(getPositionX - ((length - i) * 40f + 8f) * num, getPositionY, 51 * num, 51 * num), getLetImg(t_letStr.Substring(i, 1)));
+			GUI.DrawTexture(new Rect(getPositionX - ((length - i) * 40f + 8f) * letterScale, getPositionY, 51 * letterScale, 51 * letterScale), getLetImg(t_letStr.Substring(i, 1)));
 		}
 	}
 

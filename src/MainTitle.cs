@@ -110,7 +110,7 @@ public class MainTitle : MonoBehaviour
 		{
 			GUI.DrawTexture(new Rect(Mathf.Round(Screen.width / 100) - imageOffsetTitle, l_gameLogo_y, l_gameLogo_width, l_gameLogo_height), titleImg);
 			GUI.DrawTexture(new Rect(l_titleImg_width - Mathf.Round(l_titleImg_width / 20) + imageOffsetBeetle, l_titleImg_y, l_titleImg_width, l_titleImg_height), beetleImg);
-			Event l_e = Event.current;
+			Event l_event = Event.current;
 			Texture2D buttonsImg = btnsTitel;
 			if (showContent == 2)
 			{
@@ -122,20 +122,20 @@ public class MainTitle : MonoBehaviour
 			}
 			if (GUI.Button(new Rect(0, title_btn_y + btnsYoffset, title_btn_width, title_btn_height), buttonsImg))
 			{
-				if (!(l_e.mousePosition.x >= title_btn_width / 3))
+				if (!(l_event.mousePosition.x >= title_btn_width / 3))
 				{
 					doClickSound2();
 					if (showContent != 2)
 					{
 						showContent = 2;
-						StartCoroutine(Globals.gs.loadHighscore(0, 20, saveError));
+						StartCoroutine(Globals.gs.loadHighscore(0, 20, loadError));
 					}
 					else
 					{
 						showContent = 1;
 					}
 				}
-				else if (!(l_e.mousePosition.x <= title_btn_width / 3 * 2))
+				else if (!(l_event.mousePosition.x <= title_btn_width / 3 * 2))
 				{
 					doClickSound2();
 					if (showContent != 3)
@@ -215,7 +215,7 @@ public class MainTitle : MonoBehaviour
 		}
 	}
 
-	public virtual void saveError()
+	public virtual void loadError()
 	{
 		showContent = 1;
 		showConnectionError = true;

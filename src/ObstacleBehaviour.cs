@@ -65,7 +65,7 @@ public class ObstacleBehaviour : MonoBehaviour
 
 	public virtual void setObstacleOnPath()
 	{
-		FollowPath l_f = (FollowPath)PathObj.GetComponent(typeof(FollowPath));
-		l_f.setOnPath(gameObject, pathpercent, pathpercent - 0.001f);
+		FollowPath ThePathScriptVar = (FollowPath)PathObj.GetComponent(typeof(FollowPath));
+		ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent - 0.001f);
 	}
 }
