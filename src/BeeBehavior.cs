@@ -65,10 +65,10 @@ public class BeeBehavior : MonoBehaviour
 	{
 		beeAlive = true;
 		yPos = Globals.beetleBaseYPos;
-		speed = 1f / 1000f;
+		speed = 0.001f;
 		pathpercent = 0.2f;
-		maxSpeed = 7f / 1000f;
-		speedChange = 1f / 1000000f;
+		maxSpeed = 0.007f;
+		speedChange = 0.000001f;
 		posNum = 2;
 		touchStartPos = 2;
 	}
@@ -145,8 +145,7 @@ public class BeeBehavior : MonoBehaviour
 			{
 				pathpercent -= 1;
 			}
-			FollowPath ThePathScriptVar = (FollowPath)
-				PathObj.GetComponent(typeof(FollowPath));
+			FollowPath ThePathScriptVar = (FollowPath)PathObj.GetComponent(typeof(FollowPath));
 			ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent + 0.05f);
 			foreach (Touch t in Input.touches)
 			{
@@ -249,13 +248,13 @@ public class BeeBehavior : MonoBehaviour
 			if (!(speed >= maxSpeed) && beeAlive == true)
 			{
 				speed += speedChange;
-				float setPitch = (0.5f + (speed - 1f / 1000f) * 500) * Globals.speedMultiplier;
+				float setPitch = (0.5f + (speed - 0.001f) * 500) * Globals.speedMultiplier;
 				if (!(setPitch >= 1) && !(Globals.speedMultiplier < 1))
 				{
 					setPitch = 1;
 				}
 				theCam.audio.pitch = setPitch;
-				float setVolume = -0.3f + (speed - 1f / 1000f) * 500;
+				float setVolume = -0.3f + (speed - 0.001f) * 500;
 				if (!(setVolume >= 0))
 				{
 					setVolume = 0;
@@ -306,8 +305,7 @@ public class BeeBehavior : MonoBehaviour
 
 	public virtual IEnumerator flyUp()
 	{
-		SmoothFollow TheCamFollowerScript = (SmoothFollow)
-			Camera.mainCamera.GetComponent(typeof(SmoothFollow));
+		SmoothFollow TheCamFollowerScript = (SmoothFollow)Camera.mainCamera.GetComponent(typeof(SmoothFollow));
 		TheCamFollowerScript.height = -3;
 		pitchShift = 0.5f;
 		yield return new WaitForSeconds(3.5f);
@@ -316,8 +314,7 @@ public class BeeBehavior : MonoBehaviour
 
 	public virtual void flyDown()
 	{
-		SmoothFollow TheCamFollowerScript = (SmoothFollow)
-			Camera.mainCamera.GetComponent(typeof(SmoothFollow));
+		SmoothFollow TheCamFollowerScript = (SmoothFollow)Camera.mainCamera.GetComponent(typeof(SmoothFollow));
 		TheCamFollowerScript.height = -1;
 		pitchShift = 0;
 		Globals.beetleYPos = Globals.beetleBaseYPos;

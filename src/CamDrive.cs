@@ -11,7 +11,7 @@ public class CamDrive : MonoBehaviour
 
 	public CamDrive()
 	{
-		speed = 5f / 10000f;
+		speed = 0.0005f;
 	}
 
 	public virtual void Update()
@@ -21,7 +21,7 @@ public class CamDrive : MonoBehaviour
 		{
 			pathpercent -= 1;
 		}
-		if (!(pathpercent >= 1f / 1000f))
+		if (!(pathpercent >= 0.001f))
 		{
 			pathpercent += 1;
 		}
@@ -30,9 +30,8 @@ public class CamDrive : MonoBehaviour
 
 	public virtual void setCamOnPath()
 	{
-		FollowPath ThePathScriptVar = (FollowPath)GameObject.Find("PathObject").
-			GetComponent(typeof(FollowPath));
-		ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent + (1f / 1000f));
+		FollowPath ThePathScriptVar = (FollowPath)GameObject.Find("PathObject").GetComponent(typeof(FollowPath));
+		ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent + 0.001f);
 	}
 
 	public virtual void Main()

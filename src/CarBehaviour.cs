@@ -21,7 +21,7 @@ public class CarBehaviour : MonoBehaviour
 
 	public CarBehaviour()
 	{
-		speed = 15f / 1000f;
+		speed = 0.015f;
 		drivingDist = 0.11f;
 	}
 
@@ -62,7 +62,7 @@ public class CarBehaviour : MonoBehaviour
 			pathpercent -= 1;
 			startpathpercent -= 1;
 		}
-		if (!(pathpercent >= 1f / 1000f))
+		if (!(pathpercent >= 0.001f))
 		{
 			pathpercent += 1;
 			startpathpercent += 1;
@@ -80,9 +80,8 @@ public class CarBehaviour : MonoBehaviour
 
 	public virtual void setCarOnPath()
 	{
-		FollowPath ThePathScriptVar = (FollowPath)PathObj.GetComponent(typeof(FollowPath
-			));
-		ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent - 1f / 1000f);
+		FollowPath ThePathScriptVar = (FollowPath)PathObj.GetComponent(typeof(FollowPath));
+		ThePathScriptVar.setOnPath(gameObject, pathpercent, pathpercent - 0.001f);
 	}
 
 	public virtual void Main()

@@ -13,8 +13,7 @@ public class FollowPath : MonoBehaviour
 	{
 	}
 
-	public virtual void setOnPath(GameObject getObject, float getPercents, float getLookupPercents
-		)
+	public virtual void setOnPath(GameObject getObject, float getPercents, float getLookupPercents)
 	{
 		iTween.PutOnPath(getObject, path, getPercents);
 		getObject.transform.LookAt(iTween.PointOnPath(path, getLookupPercents));
